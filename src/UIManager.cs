@@ -110,14 +110,17 @@ public class UIManager : MonoBehaviour
         }
         else
         {
+            // The copy that arrives with a reloaded UI_Scene hides the kept loading panel before it
+            // removes itself.
+            _instance.HideLoadingPanel();
             DestroyImmediate(gameObject);
         }
     }
 
     void OnEnable()
     {
-        // Hides the loading panel each time this object is enabled, so it never stays up after a
-        // scene reload.
+        // Runs once, as this object lives across scene loads; after a reload the panel is hidden
+        // by Awake's copy or by GamePlayController.Start.
         HideLoadingPanel();
     }
     #endregion
@@ -141,6 +144,7 @@ public class UIManager : MonoBehaviour
         // Relies on AdsManager having run its Awake before this Start.
         AdsManager.SharedInstance.ShowBanner();
         AdsManager.SharedInstance.reklamcek();
+        AudioManager.SharedInstance.PlayMenuBGSound();
     }
 
 
@@ -339,6 +343,7 @@ public class UIManager : MonoBehaviour
         difficultyMenu.SetActive(false);
         mainMenu.SetActive(true);
         AdsManager.SharedInstance.ShowInterstitialAds();
+        AudioManager.SharedInstance.PlayMenuBGSound();
 
         SceneManager.LoadScene("UI_Scene");
     }
@@ -422,8 +427,8 @@ public class UIManager : MonoBehaviour
         AdsManager.SharedInstance.OnRewardedVideoCompleted = (int reward) =>
         {
             levelUnlockPanel.SetActive(false);
-            // The chosen level is started directly without writing its unlock key, so it stays
-            // locked on the menu.
+            // Saves the chosen level's unlock key before starting it, so it stays open on the menu.
+            PlayerPrefs.SetInt("_level" + CurrentDifficultyLevel + "" + videoLevelSelected, 1);
             CurrentSelectedLevel = videoLevelSelected;
             videoLevelSelected = 0;
             OnLevelsMenuNextClicked();
@@ -461,6 +466,7 @@ public class UIManager : MonoBehaviour
             // Continuing after a timeout sets the remaining time to 30% of the full time, for
             // example 60 becomes 18.
             GamePlayController.SharedInstance.currentTime = GamePlayController.SharedInstance.time * 0.3f;
+            GamePlayController.SharedInstance.timeOut = false;
             gameTimeOutPanel.SetActive(false);
             GamePlayController.SharedInstance.controllerCanvas.gameObject.SetActive(true);
             Time.timeScale = 1;

@@ -28,7 +28,7 @@ public class GamePlayController : MonoBehaviour
     public Text timeText;
 
     // The flag indicating whether the level has timed out.
-    private bool timeOut;
+    public bool timeOut;
     private GameObject curCar, c;
 
 
