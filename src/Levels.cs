@@ -12,6 +12,7 @@ public class Levels : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
+		curLevel = UIManager.SharedInstance.CurrentSelectedLevel;
 		// The car is looked up by a tag of "car" plus curLevel.
 		car = GameObject.FindGameObjectWithTag ("car"+ curLevel);
 	}

@@ -7,7 +7,7 @@ public class PlatformSpecificButton : MonoBehaviour
 
     void OnEnable()
     {
-        // Only enableAndroid decides visibility; enableApple is not read here.
-        gameObject.SetActive(enableAndroid);
+        // enableApple decides visibility on Apple devices, enableAndroid elsewhere.
+        gameObject.SetActive(Application.platform == RuntimePlatform.IPhonePlayer ? enableApple : enableAndroid);
     }
 }

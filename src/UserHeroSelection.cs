@@ -5,7 +5,7 @@ public class UserHeroSelection : MonoBehaviour
     [SerializeField] GameObject unlockButton;
 
     /// <summary>
-    /// Filled from the children of the object tagged "UserHeroesRepo"; stays null if no such object
+    /// Filled from the children of the object tagged "UserHeroesRepo"; empty if no such object
     /// exists.
     /// </summary>
     GameObject[] userHeroes;
@@ -28,7 +28,7 @@ public class UserHeroSelection : MonoBehaviour
 
         // The heroes' shared parent is shown only while this menu is enabled and hidden again on
         // disable.
-        if (userHeroes[0] != null)
+        if (userHeroes.Length > 0 && userHeroes[0] != null)
         {
             userHeroes[0].transform.parent.gameObject.SetActive(true);
         }
@@ -38,7 +38,7 @@ public class UserHeroSelection : MonoBehaviour
     {
         ShowSelectedHero();
 
-        if (userHeroes[0] != null)
+        if (userHeroes.Length > 0 && userHeroes[0] != null)
         {
             userHeroes[0].transform.parent.gameObject.SetActive(false);
         }
@@ -85,6 +85,7 @@ public class UserHeroSelection : MonoBehaviour
     void InitHeroReferences()
     {
         GameObject heroesParent = GameObject.FindGameObjectWithTag("UserHeroesRepo");
+        userHeroes = new GameObject[0];
         if (heroesParent != null)
         {
             Transform t = heroesParent.transform;
@@ -98,9 +99,9 @@ public class UserHeroSelection : MonoBehaviour
 
     void ShowSelectedHero()
     {
-        // References are rebuilt if the first hero object was destroyed, for example after a scene
-        // change.
-        if (userHeroes[0] == null)
+        // References are rebuilt if there are none or the first hero object was destroyed, for
+        // example after a scene change.
+        if (userHeroes.Length == 0 || userHeroes[0] == null)
         {
             InitHeroReferences();
         }

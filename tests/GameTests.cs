@@ -312,6 +312,12 @@ public class GameTests
         Assert.False(OnScreen("Vehicle1"));
         Run("click Vehicles", "click VehicleNext");
         Assert.True(OnScreen("LevelsMenu"));
+
+        // Game_Play has no heroes: the kept menu's heroes are destroyed, and a new menu finds none.
+        Run("click 1");
+        UIManager.SharedInstance.vehiclSelectionMenu.SetActive(true);
+        new GameObject("Vehicles").AddComponent<UserHeroSelection>();
+        Assert.False(OnScreen("Vehicle1"));
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: objects, components and transforms, with only the members that
-// src/ calls. Destroyed objects compare == null, as the engine's do.
+// src/ calls. Destroyed objects compare == null and refuse SetActive, as the engine's do.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -65,6 +65,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (dead) throw new System.InvalidOperationException("The object " + name + " has been destroyed but you are still trying to access it.");
             bool was = activeInHierarchy;
             active = value;
             if (was != activeInHierarchy && !Engine.loading)

@@ -45,8 +45,12 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
     }
 
+    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
+
     public static class Application
     {
+        public static RuntimePlatform platform => OperatingSystem.IsAndroid() ? RuntimePlatform.Android : OperatingSystem.IsIOS() ? RuntimePlatform.IPhonePlayer : RuntimePlatform.LinuxPlayer;
+
         public static void OpenURL(string url) => Console.WriteLine("open " + url);
     }
 
