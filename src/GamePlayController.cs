@@ -29,7 +29,7 @@ public class GamePlayController : MonoBehaviour
 
     // The flag indicating whether the level has timed out.
     public bool timeOut;
-    private GameObject curCar, c;
+    private GameObject curCar, curPickable;
 
 
 
@@ -124,7 +124,7 @@ public class GamePlayController : MonoBehaviour
             if(currentTime > 1f)
             {
                 currentTime -= Time.deltaTime;
-                timeText.text = minutesToSeconds(currentTime);
+                timeText.text = formatTime(currentTime);
             }
             else
             {
@@ -133,13 +133,12 @@ public class GamePlayController : MonoBehaviour
         }
     }
 
-    string minutesToSeconds(float t)
+    string formatTime(float t)
     {
         // Formats as 0M:SS, e.g. 125 seconds gives 02:05; minutes always get one leading zero.
         int m = (int)(t / 60);
         int s = (int)(t % 60);
-        string Time = "0" + m +":"+ s.ToString("00");
-        return Time;
+        return "0" + m +":"+ s.ToString("00");
     }
     void outOfTime()
     {
@@ -156,16 +155,16 @@ public class GamePlayController : MonoBehaviour
     public void nextPickable()
 	{
         // The yellow marker turns green, which makes it the one HitPickable now reacts to.
-        c.GetComponent<Renderer> ().material = green;
-        c.tag = "green";
+        curPickable.GetComponent<Renderer> ().material = green;
+        curPickable.tag = "green";
         // Markers are spawned up to child index noOfPickables; the last child is never spawned as
         // a marker.
         if (curPick < noOfPickables-2)
         {
             curPick++;
-            c = Instantiate(cube, _levels[curLevel-1].transform.GetChild(curPick + 2).gameObject.transform.position, _levels[curLevel -1].transform.GetChild(curPick + 2).gameObject.transform.rotation);
-            c.GetComponent<Renderer>().material = yellow;
-            c.tag = "yellow";
+            curPickable = Instantiate(cube, _levels[curLevel-1].transform.GetChild(curPick + 2).gameObject.transform.position, _levels[curLevel -1].transform.GetChild(curPick + 2).gameObject.transform.rotation);
+            curPickable.GetComponent<Renderer>().material = yellow;
+            curPickable.tag = "yellow";
         }
     }
 
@@ -216,17 +215,17 @@ public class GamePlayController : MonoBehaviour
         rccCamera.GetComponent<RCCCamManager>().enabled = true;
         curCam = 1;
 		rccCamera.GetComponent<RCCCamManager> ().ChangeCamera (curCam);
-		// The marker at child 2 starts green and child 3 yellow; c ends up holding the yellow one
-		// for nextPickable.
+		// The marker at child 2 starts green and child 3 yellow; curPickable ends up holding the
+		// yellow one for nextPickable.
 		curPick = 1;
 				
         // Entering pickable 1.
-		c = Instantiate(cube, _levels[level].transform.GetChild (curPick +1).gameObject.transform.position, _levels[level].transform.GetChild (curPick +1 ).gameObject.transform.rotation);
-		c.GetComponent<Renderer>().material = green;
-		c.tag = "green";
-		c = Instantiate(cube, _levels[level].transform.GetChild (curPick + 2).gameObject.transform.position, _levels[level].transform.GetChild (curPick + 2 ).gameObject.transform.rotation);
-		c.GetComponent<Renderer>().material = yellow;
-		c.tag = "yellow";
+		curPickable = Instantiate(cube, _levels[level].transform.GetChild (curPick +1).gameObject.transform.position, _levels[level].transform.GetChild (curPick +1 ).gameObject.transform.rotation);
+		curPickable.GetComponent<Renderer>().material = green;
+		curPickable.tag = "green";
+		curPickable = Instantiate(cube, _levels[level].transform.GetChild (curPick + 2).gameObject.transform.position, _levels[level].transform.GetChild (curPick + 2 ).gameObject.transform.rotation);
+		curPickable.GetComponent<Renderer>().material = yellow;
+		curPickable.tag = "yellow";
 	}
 
     public void gameWin()
