@@ -369,11 +369,11 @@ public class UIManager : MonoBehaviour
 
         int levelnext = CurrentSelectedLevel + 1;
         // Same key scheme as LevelView; for difficulty 1 after level 3 the key is "_level14".
-        int isNormalLevelunlocked = PlayerPrefs.GetInt("_level" + SharedInstance.CurrentDifficultyLevel + "" + ((levelnext)), 0);
+        int isNextLevelUnlocked = PlayerPrefs.GetInt("_level" + SharedInstance.CurrentDifficultyLevel + "" + levelnext, 0);
 
         // The level advances only when the next one is unlocked and the current one is below 9;
         // otherwise the same level reloads.
-        if (isNormalLevelunlocked == 1 && CurrentSelectedLevel < 9)
+        if (isNextLevelUnlocked == 1 && CurrentSelectedLevel < 9)
         {
             CurrentSelectedLevel++;
         }
